@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PurchaserHandler : MonoBehaviour
+{
+
+    public void PurchaseCoins(int amount)
+    {
+    }
+}

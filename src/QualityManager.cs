@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class QualityManager : MonoBehaviour
+{
+
+    void Start()
+    {
+        Screen.SetResolution(Screen.width, Screen.height, true);
+    }
+
+}
