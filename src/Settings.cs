@@ -52,7 +52,7 @@ public class Settings : MonoBehaviour
     {
         SetResolutionValue(sliderVal);
 
-        Screen.SetResolution((int)(resolutionHeight / (resValues[sliderVal - 1] * .5)), (int)(resolutionWidth / (resValues[sliderVal - 1] * .5)), true);
+        Screen.SetResolution((int)(resolutionWidth / (resValues[sliderVal - 1] * .5)), (int)(resolutionHeight / (resValues[sliderVal - 1] * .5)), true);
     }
 
     public static void GameVolume(float gameVol)
