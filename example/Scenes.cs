@@ -203,8 +203,8 @@ public static class Scenes
         GameObject modal = Make("ModalService");
         ModalService modalService = modal.AddComponent<ModalService>();
         modalService.panel = Make("ModalPanel", modal.transform, false);
-        modalService.titleText = Label("Title", modalService.panel.transform);
-        modalService.messageText = Label("Message", modalService.panel.transform);
+        modalService.titleText = Label("ModalTitle", modalService.panel.transform);
+        modalService.messageText = Label("ModalMessage", modalService.panel.transform);
         Activate();
     }
 

@@ -18,11 +18,16 @@ public class Enemy : MonoBehaviour
     private bool isDead = false;
     private Animator animator;
 
+    // Health is set on arrival, so a hit before the first frame counts.
+    void Awake()
+    {
+        health = startHealth;
+        animator = GetComponent<Animator>();
+    }
+
     void Start()
     {
         speed = startSpeed;
-        health = startHealth;
-        animator = GetComponent<Animator>();
         target = Waypoints.points[0];
     }
 

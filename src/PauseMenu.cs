@@ -41,6 +41,7 @@ public class PauseMenu : MonoBehaviour
     {
         Time.timeScale = 1f;
         SceneManager.LoadScene("MainMenu");
+        WaveSpawner.enemiesAlive = 0;
         SoundManager.instance.RandomizeMusic();
     }
     public void Retry()
