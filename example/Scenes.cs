@@ -56,9 +56,9 @@ public static class Scenes
         loaded.Clear();
     }
 
-    static Text Label(string name, Transform parent, bool active = true)
+    static Text Label(string name, Transform parent)
     {
-        return Make(name, parent, active).AddComponent<Text>();
+        return Make(name, parent).AddComponent<Text>();
     }
 
     static AudioClip Clip(string name)

@@ -34,7 +34,7 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            return objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+            return Objects.FirstOrDefault(o => o.name == name);
         }
 
         public static void KeyUp(KeyCode key)
@@ -117,7 +117,7 @@ namespace UnityEngine
 
         static List<MonoBehaviour> Behaviours()
         {
-            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+            return Objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
         }
 
         // A load destroys everything not kept through loads, then builds the scene.

@@ -157,7 +157,7 @@ namespace UnityEngine
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
-            return Host.objects.Where(o => o.tag == tag && o.activeInHierarchy).ToArray();
+            return Host.Objects.Where(o => o.tag == tag).ToArray();
         }
     }
 

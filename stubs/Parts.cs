@@ -106,7 +106,7 @@ namespace UnityEngine
         // A collider is a point at its object's position.
         public static Collider[] OverlapSphere(Vector3 position, float radius)
         {
-            return Host.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>())
+            return Host.Objects.SelectMany(o => o.components.OfType<Collider>())
                 .Where(c => Vector3.Distance(c.transform.position, position) <= radius).ToArray();
         }
     }
