@@ -145,23 +145,23 @@ public static class Scenes
         Shop shop = Make("Shop").AddComponent<Shop>();
         shop.standardTurret = new[]
         {
-            TurretTier("StandardTurret1", Turret.Type.bullet, 1, 15f, 1f, bullet, 100, 0),
-            TurretTier("StandardTurret2", Turret.Type.bullet, 2, 17f, 1.5f, bullet, 150, 80),
-            TurretTier("StandardTurret3", Turret.Type.bullet, 4, 20f, 2f, bullet, 200, 120),
+            TurretTier("StandardTurret1", Turret.Type.bullet, 1, 15f, 1f, bullet, 100, 80),
+            TurretTier("StandardTurret2", Turret.Type.bullet, 2, 17f, 1.5f, bullet, 150, 120),
+            TurretTier("StandardTurret3", Turret.Type.bullet, 4, 20f, 2f, bullet, 200, 0),
         };
         shop.missileLauncher = new[]
         {
-            TurretTier("MissileLauncher1", Turret.Type.missile, 1, 20f, 0.5f, missile, 250, 0),
-            TurretTier("MissileLauncher2", Turret.Type.missile, 2, 22f, 0.7f, missile, 300, 150),
+            TurretTier("MissileLauncher1", Turret.Type.missile, 1, 20f, 0.5f, missile, 250, 150),
+            TurretTier("MissileLauncher2", Turret.Type.missile, 2, 22f, 0.7f, missile, 300, 0),
         };
         shop.laserBeamer = new[]
         {
-            TurretTier("LaserBeamer1", Turret.Type.laser, 1, 15f, 1f, null, 350, 0),
-            TurretTier("LaserBeamer2", Turret.Type.laser, 1, 18f, 1f, null, 400, 200),
+            TurretTier("LaserBeamer1", Turret.Type.laser, 1, 15f, 1f, null, 350, 200),
+            TurretTier("LaserBeamer2", Turret.Type.laser, 1, 18f, 1f, null, 400, 0),
         };
-        shop.damageTower = new[] { TowerTier("DamageTower1", Tower.Type.damage, 20f, 150, 0), TowerTier("DamageTower2", Tower.Type.damage, 40f, 200, 100) };
-        shop.slowTower = new[] { TowerTier("SlowTower1", Tower.Type.slowdown, 0.3f, 120, 0), TowerTier("SlowTower2", Tower.Type.slowdown, 0.5f, 170, 90) };
-        shop.fireRateTower = new[] { TowerTier("FireRateTower1", Tower.Type.firerate, 0.5f, 150, 0), TowerTier("FireRateTower2", Tower.Type.firerate, 1f, 200, 100) };
+        shop.damageTower = new[] { TowerTier("DamageTower1", Tower.Type.damage, 20f, 150, 100), TowerTier("DamageTower2", Tower.Type.damage, 40f, 200, 0) };
+        shop.slowTower = new[] { TowerTier("SlowTower1", Tower.Type.slowdown, 0.3f, 120, 90), TowerTier("SlowTower2", Tower.Type.slowdown, 0.5f, 170, 0) };
+        shop.fireRateTower = new[] { TowerTier("FireRateTower1", Tower.Type.firerate, 0.5f, 150, 100), TowerTier("FireRateTower2", Tower.Type.firerate, 1f, 200, 0) };
 
         // Beside the path, each within tower range of the others.
         for (int i = 0; i < 6; i++)

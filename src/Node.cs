@@ -156,7 +156,7 @@ public class Node : MonoBehaviour {
                 upgradeIndex = turretBlueprint.Length - 1;
             }
             //IF DONT HAVE MONEY TO UPGRADE EXIT OUT
-            if(PlayerStats.Money < turretBlueprint[upgradeIndex].upgradeCost)
+            if(PlayerStats.Money < turretBlueprint[previousIndex].upgradeCost)
             {
                 Debug.Log("No money----to upgrade--------");
                 buildManager.NoMoney();
@@ -165,7 +165,7 @@ public class Node : MonoBehaviour {
                 return;
             }
 
-            PlayerStats.Money -= turretBlueprint[upgradeIndex].upgradeCost;
+            PlayerStats.Money -= turretBlueprint[previousIndex].upgradeCost;
 
             //REMOVE THE EXISTING TURRET
             Destroy(turret);
@@ -191,7 +191,7 @@ public class Node : MonoBehaviour {
                 upgradeIndex = towerBlueprint.Length - 1;
             }
             //IF DONT HAVE MONEY TO UPGRADE EXIT OUT
-            if (PlayerStats.Money < towerBlueprint[upgradeIndex].upgradeCost)
+            if (PlayerStats.Money < towerBlueprint[previousIndex].upgradeCost)
             {
                 Debug.Log("No money----to upgrade--------");
                 buildManager.NoMoney();
@@ -200,7 +200,7 @@ public class Node : MonoBehaviour {
                 return;
             }
 
-            PlayerStats.Money -= towerBlueprint[upgradeIndex].upgradeCost;
+            PlayerStats.Money -= towerBlueprint[previousIndex].upgradeCost;
 
             //REMOVE THE EXISTING TOWER
             Destroy(tower);

@@ -22,11 +22,11 @@ public class NodeUI : MonoBehaviour
         {
             if(target.turretBlueprint != null && target.turretBlueprint.Length>0)
             {
-                upgradeCost.text = "$" + target.turretBlueprint[target.upgradeIndex + 1].upgradeCost;
+                upgradeCost.text = "$" + target.turretBlueprint[target.upgradeIndex].upgradeCost;
             }
             else if(target.towerBlueprint != null || target.towerBlueprint.Length > 0)
             {
-                upgradeCost.text = "$" + target.towerBlueprint[target.upgradeIndex + 1].upgradeCost;
+                upgradeCost.text = "$" + target.towerBlueprint[target.upgradeIndex].upgradeCost;
             }  
             upgradeButton.interactable = true;
         }

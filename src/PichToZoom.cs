@@ -33,7 +33,7 @@ public class PichToZoom : MonoBehaviour {
             // If the camera is orthographic...
             if (Camera.main.orthographic)
             {
-                if(Camera.main.orthographicSize < minOrthoSize && Camera.main.orthographicSize > maxOrthoSize)
+                if(Camera.main.orthographicSize < minOrthoSize || Camera.main.orthographicSize > maxOrthoSize)
                 {
                     if(Camera.main.orthographicSize < minOrthoSize)
                     {

@@ -25,12 +25,13 @@ public class RuleTests
         World.Level();
         TurretBluePrint[] tiers = World.Get<Shop>("Shop").standardTurret;
         Node node = World.Build("SelectStandardTorrets", "Node0");
-        PlayerStats.Money = tiers[1].upgradeCost + tiers[2].upgradeCost - 1;
+        PlayerStats.Money = tiers[0].upgradeCost + tiers[1].upgradeCost - 1;
         World.Send("Node0", "OnMouseDown");
+        Assert.Equal("$" + tiers[0].upgradeCost, World.Text("UpgradeCost"));
         World.Send("NodeUI", "Upgrade");
         Host.Frame();
         Assert.Equal("StandardTurret2(Clone)", node.turret.name);
-        Assert.Equal(tiers[2].upgradeCost - 1, PlayerStats.Money);
+        Assert.Equal(tiers[1].upgradeCost - 1, PlayerStats.Money);
 
         World.Send("Node0", "OnMouseDown");
         World.Send("NodeUI", "Upgrade");
