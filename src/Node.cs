@@ -108,12 +108,12 @@ public class Node : MonoBehaviour {
         PlayerStats.Money -= blueprint[upgradeIndex].cost;
 
         
-        GameObject _turret = (GameObject)Instantiate(blueprint[upgradeIndex].prefab, transform.position, Quaternion.identity);
+        GameObject _turret = Instantiate(blueprint[upgradeIndex].prefab, transform.position, Quaternion.identity);
         turret = _turret;
 
         //SAVE THE BLUEPRINT OF THE CONNECTED TURRET
         turretBlueprint = blueprint;
-        GameObject effect = (GameObject)Instantiate(buildManager.builtEffect, transform.position, Quaternion.identity);
+        GameObject effect = Instantiate(buildManager.builtEffect, transform.position, Quaternion.identity);
         Destroy(effect, 1f);
 
         buildManager.PlayDeploySound();
@@ -132,12 +132,12 @@ public class Node : MonoBehaviour {
         PlayerStats.Money -= blueprint[upgradeIndex].cost;
 
 
-        GameObject _tower = (GameObject)Instantiate(blueprint[upgradeIndex].prefab, transform.position, Quaternion.identity);
+        GameObject _tower = Instantiate(blueprint[upgradeIndex].prefab, transform.position, Quaternion.identity);
         tower = _tower;
 
         //SAVE THE BLUEPRINT OF THE CONNECTED TOWER
         towerBlueprint = blueprint;
-        GameObject effect = (GameObject)Instantiate(buildManager.builtEffect, transform.position, Quaternion.identity);
+        GameObject effect = Instantiate(buildManager.builtEffect, transform.position, Quaternion.identity);
         Destroy(effect, 1f);
 
         buildManager.PlayDeploySound();
@@ -171,9 +171,9 @@ public class Node : MonoBehaviour {
             Destroy(turret);
 
             //BUILD THE UPGRADED TURRET 
-            GameObject _upgradeTurret = (GameObject)Instantiate(turretBlueprint[upgradeIndex].prefab, transform.position, Quaternion.identity);
+            GameObject _upgradeTurret = Instantiate(turretBlueprint[upgradeIndex].prefab, transform.position, Quaternion.identity);
             turret = _upgradeTurret;
-            GameObject effect = (GameObject)Instantiate(buildManager.builtEffect, transform.position, Quaternion.identity);
+            GameObject effect = Instantiate(buildManager.builtEffect, transform.position, Quaternion.identity);
             Destroy(effect, 1f);
             buildManager.PlayUpgradeSound();
 
@@ -206,9 +206,9 @@ public class Node : MonoBehaviour {
             Destroy(tower);
 
             //BUILD THE UPGRADED TOWER 
-            GameObject _upgradeTower = (GameObject)Instantiate(towerBlueprint[upgradeIndex].prefab, transform.position, Quaternion.identity);
+            GameObject _upgradeTower = Instantiate(towerBlueprint[upgradeIndex].prefab, transform.position, Quaternion.identity);
             tower = _upgradeTower;
-            GameObject effect = (GameObject)Instantiate(buildManager.builtEffect, transform.position, Quaternion.identity);
+            GameObject effect = Instantiate(buildManager.builtEffect, transform.position, Quaternion.identity);
             Destroy(effect, 1f);
             buildManager.PlayUpgradeSound();
 
@@ -226,7 +226,7 @@ public class Node : MonoBehaviour {
         if (turret != null)
         {
             PlayerStats.Money += turretBlueprint[upgradeIndex].GetSellAmount();
-            GameObject effect = (GameObject)Instantiate(buildManager.turretDestroyEffect, transform.position, Quaternion.identity);
+            GameObject effect = Instantiate(buildManager.turretDestroyEffect, transform.position, Quaternion.identity);
             buildManager.PlaySellSound();
 
             //reset the upgrade back to full price
@@ -240,7 +240,7 @@ public class Node : MonoBehaviour {
         else if (tower != null)
         {
             PlayerStats.Money += towerBlueprint[upgradeIndex].GetSellAmount();
-            GameObject effect = (GameObject)Instantiate(buildManager.turretDestroyEffect, transform.position, Quaternion.identity);
+            GameObject effect = Instantiate(buildManager.turretDestroyEffect, transform.position, Quaternion.identity);
             buildManager.PlaySellSound();
 
             //reset the upgrade back to full price

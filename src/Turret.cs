@@ -226,7 +226,7 @@ public class Turret : MonoBehaviour
             default: point = firePoint;
                 break;
         }
-        GameObject bulletGO = (GameObject)Instantiate(bulletPrefab, point.position, point.rotation);
+        GameObject bulletGO = Instantiate(bulletPrefab, point.position, point.rotation);
         Bullet bullet = bulletGO.GetComponent<Bullet>();
       
        
