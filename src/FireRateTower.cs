@@ -38,8 +38,7 @@ public class FireRateTower : MonoBehaviour
     void ChangeFireRate(Transform turret, float fireRate)
     {
         Turret target2 = turret.GetComponent<Turret>();
-        float StartFireRate = target2.startFireRate;
-        target2.fireRate = StartFireRate + fireRate;
+        target2.fireRate = target2.startFireRate + fireRate;
     }
     public void ResetFireRate1()
     {

@@ -108,8 +108,7 @@ public class Node : MonoBehaviour {
         PlayerStats.Money -= blueprint[upgradeIndex].cost;
 
         
-        GameObject _turret = Instantiate(blueprint[upgradeIndex].prefab, transform.position, Quaternion.identity);
-        turret = _turret;
+        turret = Instantiate(blueprint[upgradeIndex].prefab, transform.position, Quaternion.identity);
 
         //SAVE THE BLUEPRINT OF THE CONNECTED TURRET
         turretBlueprint = blueprint;
@@ -132,8 +131,7 @@ public class Node : MonoBehaviour {
         PlayerStats.Money -= blueprint[upgradeIndex].cost;
 
 
-        GameObject _tower = Instantiate(blueprint[upgradeIndex].prefab, transform.position, Quaternion.identity);
-        tower = _tower;
+        tower = Instantiate(blueprint[upgradeIndex].prefab, transform.position, Quaternion.identity);
 
         //SAVE THE BLUEPRINT OF THE CONNECTED TOWER
         towerBlueprint = blueprint;
@@ -171,8 +169,7 @@ public class Node : MonoBehaviour {
             Destroy(turret);
 
             //BUILD THE UPGRADED TURRET 
-            GameObject _upgradeTurret = Instantiate(turretBlueprint[upgradeIndex].prefab, transform.position, Quaternion.identity);
-            turret = _upgradeTurret;
+            turret = Instantiate(turretBlueprint[upgradeIndex].prefab, transform.position, Quaternion.identity);
             GameObject effect = Instantiate(buildManager.builtEffect, transform.position, Quaternion.identity);
             Destroy(effect, 1f);
             buildManager.PlayUpgradeSound();
@@ -206,8 +203,7 @@ public class Node : MonoBehaviour {
             Destroy(tower);
 
             //BUILD THE UPGRADED TOWER 
-            GameObject _upgradeTower = Instantiate(towerBlueprint[upgradeIndex].prefab, transform.position, Quaternion.identity);
-            tower = _upgradeTower;
+            tower = Instantiate(towerBlueprint[upgradeIndex].prefab, transform.position, Quaternion.identity);
             GameObject effect = Instantiate(buildManager.builtEffect, transform.position, Quaternion.identity);
             Destroy(effect, 1f);
             buildManager.PlayUpgradeSound();

@@ -35,8 +35,7 @@ public class SlowTower : MonoBehaviour
     }
     void Damage(Transform enemy)
     {
-        var e = enemy.GetComponent<Enemy>();
-        e.Slow(slowFactor);
+        enemy.GetComponent<Enemy>().Slow(slowFactor);
     }
 
     public void ResetSlowDown()
