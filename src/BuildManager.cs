@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// </summary>
 public class BuildManager : MonoBehaviour
 {
-    public static BuildManager instace;
+    public static BuildManager instance;
 
     public GameObject builtEffect;
     public GameObject turretDestroyEffect;
@@ -25,7 +25,7 @@ public class BuildManager : MonoBehaviour
 
     void Awake()
     {
-        instace = this;
+        instance = this;
     }
 
     public bool CanBuild { get { return turretToBuild != null || towerToBuild != null; } }

@@ -29,7 +29,7 @@ public class Node : MonoBehaviour {
     {
         rend = GetComponent<Renderer>();
         rend.material.color = startColor;
-        buildManager = BuildManager.instace;
+        buildManager = BuildManager.instance;
         upgradeIndex = 0;
     }
 

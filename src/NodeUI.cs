@@ -84,13 +84,13 @@ public class NodeUI : MonoBehaviour
     public void Upgrade()
     {
         target.UpgradeTurret();
-        BuildManager.instace.DeSelectNode();
+        BuildManager.instance.DeSelectNode();
     }
 
     public void Sell()
     {
         target.SellTurret();
-        BuildManager.instace.DeSelectNode();
+        BuildManager.instance.DeSelectNode();
         target.upgradeIndex = 0;
     }
 

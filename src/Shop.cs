@@ -20,7 +20,7 @@ public class Shop : MonoBehaviour
     {
         // Read in Start rather than Awake so the build manager's static instance is assigned
         // before it is cached.
-        buildManager = BuildManager.instace;
+        buildManager = BuildManager.instance;
     }
     public void SelectStandardTorrets()
     {
