@@ -102,8 +102,8 @@ public class SoundManager : MonoBehaviour
         musicSource.loop = true;
         // Range with int arguments excludes the upper bound, so any index from 0 to clips.Length -
         // 1 is valid; an empty array would throw.
-        int selceltClip = Random.Range(0, clips.Length);
-        musicSource.clip = clips[selceltClip];
+        int selectedClip = Random.Range(0, clips.Length);
+        musicSource.clip = clips[selectedClip];
         musicSource.Play();
     }
     public void PlayGameMusic()

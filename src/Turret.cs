@@ -65,8 +65,8 @@ public class Turret : MonoBehaviour
         startFireRate = fireRate;
         startDamageOverTime = damageOverTime;
         // The inactive flag includes disabled children, so a hidden muzzle is still found.
-        Transform[] transform = gameObject.GetComponentsInChildren<Transform>(true);
-        foreach (Transform trans in transform)
+        Transform[] children = gameObject.GetComponentsInChildren<Transform>(true);
+        foreach (Transform trans in children)
         {
             if (trans.name == "head")
             {
@@ -110,13 +110,13 @@ public class Turret : MonoBehaviour
         foreach (GameObject go in enemy)
         {
             Animator ani = go.GetComponent<Animator>();
-            float distnaceToEnemy = Vector3.Distance(transform.position, go.transform.position);
+            float distanceToEnemy = Vector3.Distance(transform.position, go.transform.position);
             // Enemies whose animator "die" integer is above zero are skipped, so a dying enemy is
             // never retargeted.
-            bool m_isdead = ani.GetInteger("die") > 0;
-            if (distnaceToEnemy < shortestDistance && !m_isdead)
+            bool isDead = ani.GetInteger("die") > 0;
+            if (distanceToEnemy < shortestDistance && !isDead)
             {
-                shortestDistance = distnaceToEnemy;
+                shortestDistance = distanceToEnemy;
                 nearestEnemy = go;
             }
         }
@@ -205,9 +205,9 @@ public class Turret : MonoBehaviour
     {
         Vector3 dir = target.position - transform.position;
         Quaternion lookRotation = Quaternion.LookRotation(dir);
-        Vector3 rotaion = Quaternion.Lerp(head.rotation, lookRotation, Time.deltaTime * 10f).eulerAngles;
+        Vector3 rotation = Quaternion.Lerp(head.rotation, lookRotation, Time.deltaTime * 10f).eulerAngles;
         // Only yaw is kept so the head turns but never tilts.
-        head.transform.rotation = Quaternion.Euler(0f, rotaion.y, 0f);
+        head.transform.rotation = Quaternion.Euler(0f, rotation.y, 0f);
     }
 
     void Shoot()
