@@ -49,12 +49,12 @@ public class DamageTower : MonoBehaviour
         {
             return;
         }
-        Bullet target2 = bullet.GetComponent<Bullet>();
-        if(target2 == null)
+        Bullet bulletScript = bullet.GetComponent<Bullet>();
+        if(bulletScript == null)
         {
             return;
         }
-        target2.damage = target2.startDamage + damageRate;
+        bulletScript.damage = bulletScript.startDamage + damageRate;
     }
     void ChangedamageRateLaser(Transform turret, int damageRate)
     {
@@ -62,13 +62,13 @@ public class DamageTower : MonoBehaviour
         {
             return;
         }
-        Turret target2 = turret.GetComponent<Turret>();
+        Turret turretScript = turret.GetComponent<Turret>();
 
-        if (target2.useLaser)
+        if (turretScript.useLaser)
         {
             // Only laser turrets get a damage change here; bullet turrets are boosted through
             // their bullets.
-            target2.damageOverTime = target2.startDamageOverTime + damageRate;
+            turretScript.damageOverTime = turretScript.startDamageOverTime + damageRate;
         }
     }
 

@@ -37,8 +37,8 @@ public class FireRateTower : MonoBehaviour
     /// </summary>
     void ChangeFireRate(Transform turret, float fireRate)
     {
-        Turret target2 = turret.GetComponent<Turret>();
-        target2.fireRate = target2.startFireRate + fireRate;
+        Turret turretScript = turret.GetComponent<Turret>();
+        turretScript.fireRate = turretScript.startFireRate + fireRate;
     }
     public void ResetFireRate1()
     {

@@ -23,17 +23,17 @@ public class SlowTower : MonoBehaviour
     public void SlowEnemy()
     {
         // Runs every frame; any collider whose tag is "Enemy" must carry an Enemy component or
-        // Damage throws.
+        // Slow throws.
         Collider[] enemyEntities = Physics.OverlapSphere(transform.position, towerRange);
         foreach (Collider enemy in enemyEntities)
         {
             if (enemy.tag == "Enemy")
             {
-                Damage(enemy.transform);
+                Slow(enemy.transform);
             }
         }
     }
-    void Damage(Transform enemy)
+    void Slow(Transform enemy)
     {
         enemy.GetComponent<Enemy>().Slow(slowFactor);
     }
