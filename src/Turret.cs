@@ -154,10 +154,7 @@ public class Turret : MonoBehaviour
         //Laser
         if (useLaser)
         {
-                if (useLaser)
-                {
-                   Laser();
-                }
+            Laser();
         }
         else 
         {
