@@ -69,7 +69,7 @@ public class RuleTests
 
         World.Send("Node0", "OnMouseDown");
         World.Send("NodeUI", "Sell");
-        Assert.Equal(money + 50 + World.Get<Shop>("Shop").standardTurret[0].cost / 3, PlayerStats.Money);
+        Assert.Equal(money + World.Get<Shop>("Shop").fireRateTower[0].cost / 3 + World.Get<Shop>("Shop").standardTurret[0].cost / 3, PlayerStats.Money);
     }
 
     [Fact]
