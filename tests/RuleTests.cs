@@ -53,6 +53,7 @@ public class RuleTests
     public void SellingPaysAThirdAndResetsASupportTowersBoost()
     {
         World.Level();
+        Shop shop = World.Get<Shop>("Shop");
         Node turretNode = World.Build("SelectStandardTorrets", "Node0");
         Node towerNode = World.Build("SelectFireRateTower", "Node1");
         Turret turret = turretNode.turret.GetComponent<Turret>();
@@ -63,13 +64,13 @@ public class RuleTests
         World.Send("Node1", "OnMouseDown");
         World.Send("NodeUI", "Sell");
         Host.Frame();
-        Assert.Equal(money + World.Get<Shop>("Shop").fireRateTower[0].cost / 3, PlayerStats.Money);
+        Assert.Equal(money + shop.fireRateTower[0].cost / 3, PlayerStats.Money);
         Assert.Equal(turret.startFireRate, turret.fireRate);
         Assert.True(towerNode.tower == null);
 
         World.Send("Node0", "OnMouseDown");
         World.Send("NodeUI", "Sell");
-        Assert.Equal(money + World.Get<Shop>("Shop").fireRateTower[0].cost / 3 + World.Get<Shop>("Shop").standardTurret[0].cost / 3, PlayerStats.Money);
+        Assert.Equal(money + shop.fireRateTower[0].cost / 3 + shop.standardTurret[0].cost / 3, PlayerStats.Money);
     }
 
     [Fact]
